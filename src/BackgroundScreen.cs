@@ -83,6 +83,7 @@ namespace NormansLeap
             SpecialSphere.Texture3 = content.Load<Texture2D>("Sphere\\redbubble_0000_Layer-2");
             SpecialSphere.Texture2 = content.Load<Texture2D>("Sphere\\redbubble_0001_Layer-1");
             SpecialSphere.Texture1 = content.Load<Texture2D>("Sphere\\redbubble_0002_Layer-3");
+            Nugget.Texture1 = content.Load<Texture2D>("MagicNut");
 
             // The screen manager must be set on World before the world is constructed.
             World.screenManager = ScreenManager;

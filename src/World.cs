@@ -655,6 +655,10 @@ namespace NormansLeap
                 // At most one special sphere exists, placed one screen height above the camera.
                 specials.Add(new SpecialSphere(new Vector2((float)random.NextDouble() * bounds.Width, camera.Position.Y - bounds.Height), random));
             }
+            if (random.NextDouble() < .005 && nuts.Count < 1)
+            {
+                nuts.Add(new Nugget(new Vector2((float)random.NextDouble() * bounds.Width, camera.Position.Y - bounds.Height), random));
+            }
         }
 
         private void collideNormanWithObjects()
@@ -1077,6 +1081,7 @@ namespace NormansLeap
 
             KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
             GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
+            Norman.Mouse = Mouse.GetState();
             norman.HandleInput(input, ControllingPlayer);
         }
 
