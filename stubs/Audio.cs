@@ -22,7 +22,7 @@ namespace Microsoft.Xna.Framework.Audio
 
         public SoundEffectInstance Play(float volume, float pitch, float pan, bool loop)
         {
-            SoundEffectInstance instance = new SoundEffectInstance { Volume = volume, Pitch = pitch, IsLooped = loop };
+            SoundEffectInstance instance = new SoundEffectInstance { Volume = volume, Pitch = pitch };
             instance.Play();
             if (loop)
                 Loops.Add(instance);
@@ -36,7 +36,6 @@ namespace Microsoft.Xna.Framework.Audio
 
         public float Volume { get; set; }
         public float Pitch { get; set; }
-        public bool IsLooped { get; internal set; }
         public SoundState State { get; private set; }
 
         public void Play() { State = SoundState.Playing; }

@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework.Content
         public ContentLoadException(string message) : base(message) { }
     }
 
-    public class ContentManager : IDisposable
+    public class ContentManager
     {
         static readonly Dictionary<Type, string> extensions = new Dictionary<Type, string>
         {
@@ -32,11 +32,9 @@ namespace Microsoft.Xna.Framework.Content
 
         public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
         {
-            ServiceProvider = serviceProvider;
             RootDirectory = rootDirectory;
         }
 
-        public IServiceProvider ServiceProvider { get; private set; }
         public string RootDirectory { get; set; }
 
         public T Load<T>(string assetName)
@@ -54,8 +52,6 @@ namespace Microsoft.Xna.Framework.Content
         }
 
         public void Unload() { loaded.Clear(); }
-
-        public void Dispose() { Unload(); }
 
         /// <summary>
         /// Names match without regard to case, as on Windows and Xbox.
@@ -140,10 +136,10 @@ namespace Microsoft.Xna.Framework.Content
                 else if (c == '{' && depth == 0 && words[0] == "technique")
                 {
                     passes = new List<EffectPass>();
-                    techniques.Add(new EffectTechnique(words.Length > 1 ? words[1] : "", passes));
+                    techniques.Add(new EffectTechnique(passes));
                 }
                 else if (c == '{' && depth == 1 && passes != null && words[0] == "pass")
-                    passes.Add(new EffectPass(words.Length > 1 ? words[1] : ""));
+                    passes.Add(new EffectPass());
                 depth += c == '{' ? 1 : c == '}' ? -1 : 0;
                 if (depth == 0 && c == '}')
                     passes = null;

@@ -9,12 +9,12 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public enum SurfaceFormat { Color }
     public enum TextureUsage { None }
-    public enum RenderTargetUsage { DiscardContents, PreserveContents }
-    public enum SpriteBlendMode { None, AlphaBlend, Additive }
-    public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
-    public enum SaveStateMode { None, SaveState }
-    public enum SpriteEffects { None, FlipHorizontally, FlipVertically }
-    public enum Blend { Zero, One, SourceAlpha, InverseSourceAlpha }
+    public enum RenderTargetUsage { DiscardContents }
+    public enum SpriteBlendMode { None, AlphaBlend }
+    public enum SpriteSortMode { Deferred }
+    public enum SaveStateMode { None }
+    public enum SpriteEffects { None }
+    public enum Blend { One, SourceAlpha, InverseSourceAlpha }
     public enum PrimitiveType { PointList }
     public enum VertexElementFormat { Single, Vector3, Color }
     public enum VertexElementMethod { Default }
@@ -48,12 +48,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public VertexElement(short stream, short offset, VertexElementFormat elementFormat,
             VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
         {
-            Offset = offset;
-            VertexElementUsage = elementUsage;
         }
-
-        public short Offset;
-        public VertexElementUsage VertexElementUsage;
     }
 
     public class VertexDeclaration
@@ -62,10 +57,7 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             if (elements == null || elements.Length == 0)
                 throw new ArgumentNullException("elements");
-            Elements = elements;
         }
-
-        public VertexElement[] Elements { get; private set; }
     }
 
     public class GraphicsDevice
@@ -82,7 +74,7 @@ namespace Microsoft.Xna.Framework.Graphics
             RenderState = new RenderState();
         }
 
-        public Viewport Viewport { get; set; }
+        public Viewport Viewport { get; private set; }
         public PresentationParameters PresentationParameters { get; private set; }
         public DisplayMode DisplayMode { get; private set; }
         public RenderState RenderState { get; private set; }
@@ -274,7 +266,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class EffectParameter
     {
-        public object Value { get; private set; }
+        internal object Value { get; private set; }
 
         public void SetValue(bool value) { Value = value; }
         public void SetValue(float value) { Value = value; }
@@ -311,22 +303,17 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class EffectPass
     {
-        internal EffectPass(string name) { Name = name; }
-
-        public string Name { get; private set; }
         public void Begin() { }
         public void End() { }
     }
 
     public class EffectTechnique
     {
-        internal EffectTechnique(string name, List<EffectPass> passes)
+        internal EffectTechnique(List<EffectPass> passes)
         {
-            Name = name;
             Passes = passes;
         }
 
-        public string Name { get; private set; }
         public IList<EffectPass> Passes { get; private set; }
     }
 

@@ -12,12 +12,11 @@ namespace Microsoft.Xna.Framework.Input
     [Flags]
     public enum Buttons
     {
-        A = 1, B = 2, X = 4, Y = 8, Start = 16, Back = 32,
-        DPadUp = 64, DPadDown = 128, DPadLeft = 256, DPadRight = 512,
-        LeftThumbstickUp = 1024, LeftThumbstickDown = 2048,
+        A = 1, B = 2, Start = 4, Back = 8, DPadUp = 16, DPadDown = 32,
+        LeftThumbstickUp = 64, LeftThumbstickDown = 128,
     }
 
-    public enum Keys { A, B, Back, Down, Enter, Escape, Left, Right, Space, Up }
+    public enum Keys { Down, Enter, Escape, Space, Up }
 
     public struct KeyboardState
     {
@@ -112,7 +111,7 @@ namespace Microsoft.Xna.Framework.Input
         }
 
         /// <summary>
-        /// A word that names several things holds each: "Back" is a button and a key.
+        /// A word may name several things, and then holds each.
         /// </summary>
         internal static void Next()
         {

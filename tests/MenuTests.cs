@@ -72,13 +72,14 @@ namespace NormansLeap.Tests
         }
 
         [Fact]
-        public void ExitEndsTheGame()
+        public async Task ExitEndsTheGame()
         {
             MainGame game = Play.Start();
             InputLines.Feed("Down");
             InputLines.Feed("Enter");
 
-            Assert.True(Task.Run(game.Run).Wait(TimeSpan.FromSeconds(30)));
+            Task run = Task.Run(game.Run);
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(30))));
         }
     }
 }

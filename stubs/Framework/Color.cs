@@ -3,7 +3,7 @@ using System;
 
 namespace Microsoft.Xna.Framework
 {
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         private byte r;
         private byte g;
@@ -37,7 +37,6 @@ namespace Microsoft.Xna.Framework
             return new Vector4(r / 255f, g / 255f, b / 255f, a / 255f);
         }
 
-        public static Color TransparentBlack { get { return new Color(0, 0, 0, 0); } }
         public static Color White { get { return Opaque(255, 255, 255); } }
         public static Color Black { get { return Opaque(0, 0, 0); } }
         public static Color Gray { get { return Opaque(128, 128, 128); } }
@@ -47,34 +46,7 @@ namespace Microsoft.Xna.Framework
         public static Color Yellow { get { return Opaque(255, 255, 0); } }
         public static Color Red { get { return Opaque(255, 0, 0); } }
         public static Color DarkRed { get { return Opaque(139, 0, 0); } }
-        public static Color Orange { get { return Opaque(255, 165, 0); } }
         public static Color LightBlue { get { return Opaque(173, 216, 230); } }
-        public static Color CornflowerBlue { get { return Opaque(100, 149, 237); } }
-
-        public static bool operator ==(Color x, Color y)
-        {
-            return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-        }
-
-        public static bool operator !=(Color x, Color y)
-        {
-            return !(x == y);
-        }
-
-        public bool Equals(Color other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Color other && this == other;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
-        }
 
         private static Color Opaque(byte r, byte g, byte b)
         {

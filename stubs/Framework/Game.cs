@@ -14,31 +14,20 @@ namespace Microsoft.Xna.Framework
 
     public class GameTime
     {
-        public GameTime(TimeSpan elapsedGameTime, TimeSpan totalGameTime)
-        {
-            ElapsedGameTime = elapsedGameTime;
-            TotalGameTime = totalGameTime;
-        }
+        public GameTime(TimeSpan elapsedGameTime) { ElapsedGameTime = elapsedGameTime; }
 
         public TimeSpan ElapsedGameTime { get; private set; }
-        public TimeSpan TotalGameTime { get; private set; }
     }
 
+    /// <summary>
+    /// Nothing in the game adds a service, so the container holds none.
+    /// </summary>
     public class GameServiceContainer : IServiceProvider
     {
-        Dictionary<Type, object> services = new Dictionary<Type, object>();
-
-        public void AddService(Type type, object provider) { services[type] = provider; }
-
-        public object GetService(Type type)
-        {
-            object provider;
-            services.TryGetValue(type, out provider);
-            return provider;
-        }
+        public object GetService(Type type) { return null; }
     }
 
-    public class GameComponent : IDisposable
+    public class GameComponent
     {
         internal bool initialized;
 
@@ -54,7 +43,6 @@ namespace Microsoft.Xna.Framework
 
         public virtual void Initialize() { initialized = true; }
         public virtual void Update(GameTime gameTime) { }
-        public void Dispose() { }
     }
 
     public class DrawableGameComponent : GameComponent
@@ -116,7 +104,6 @@ namespace Microsoft.Xna.Framework
         internal GraphicsDeviceManager graphics;
         internal bool initialized;
         bool exiting;
-        TimeSpan total;
 
         public Game()
         {
@@ -162,8 +149,7 @@ namespace Microsoft.Xna.Framework
                 Initialize();
             }
             InputLines.Next();
-            total += frame;
-            GameTime gameTime = new GameTime(frame, total);
+            GameTime gameTime = new GameTime(frame);
             Update(gameTime);
             Draw(gameTime);
             GraphicsDevice.Present();

@@ -7,8 +7,6 @@ namespace Microsoft.Xna.Framework
     {
         public const float Pi = MathF.PI;
         public const float TwoPi = MathF.PI * 2f;
-        public const float PiOver2 = MathF.PI / 2f;
-        public const float PiOver4 = MathF.PI / 4f;
 
         // Does not throw when min > max (System.Math.Clamp would).
         public static float Clamp(float value, float min, float max)

@@ -5,7 +5,7 @@ namespace Microsoft.Xna.Framework
 {
     // Row-major, row vectors, translation in M41..M43. System.Numerics.Matrix4x4
     // uses the same layout, so the math is handed on to it.
-    public struct Matrix : IEquatable<Matrix>
+    public struct Matrix
     {
         public float M11, M12, M13, M14;
         public float M21, M22, M23, M24;
@@ -37,11 +37,6 @@ namespace Microsoft.Xna.Framework
             return From(System.Numerics.Matrix4x4.CreateScale(x, y, z));
         }
 
-        public static Matrix CreateScale(float scale)
-        {
-            return From(System.Numerics.Matrix4x4.CreateScale(scale));
-        }
-
         public static Matrix CreateTranslation(float x, float y, float z)
         {
             return From(System.Numerics.Matrix4x4.CreateTranslation(x, y, z));
@@ -66,31 +61,6 @@ namespace Microsoft.Xna.Framework
         public static Matrix operator *(Matrix a, Matrix b)
         {
             return From(To(a) * To(b));
-        }
-
-        public static bool operator ==(Matrix a, Matrix b)
-        {
-            return To(a) == To(b);
-        }
-
-        public static bool operator !=(Matrix a, Matrix b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Matrix other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Matrix other && this == other;
-        }
-
-        public override int GetHashCode()
-        {
-            return To(this).GetHashCode();
         }
 
         private static System.Numerics.Vector3 ToNumerics(Vector3 v)

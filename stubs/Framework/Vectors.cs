@@ -3,7 +3,7 @@ using System;
 
 namespace Microsoft.Xna.Framework
 {
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float X;
         public float Y;
@@ -19,19 +19,9 @@ namespace Microsoft.Xna.Framework
             get { return new Vector2(0f, 0f); }
         }
 
-        public static Vector2 One
-        {
-            get { return new Vector2(1f, 1f); }
-        }
-
         public float Length()
         {
             return MathF.Sqrt(X * X + Y * Y);
-        }
-
-        public float LengthSquared()
-        {
-            return X * X + Y * Y;
         }
 
         // No zero guard: a zero vector ends up with NaN components.
@@ -75,53 +65,13 @@ namespace Microsoft.Xna.Framework
             return new Vector2(value.X * scale, value.Y * scale);
         }
 
-        public static Vector2 operator *(float scale, Vector2 value)
-        {
-            return new Vector2(value.X * scale, value.Y * scale);
-        }
-
-        public static Vector2 operator *(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.X * b.X, a.Y * b.Y);
-        }
-
         public static Vector2 operator /(Vector2 value, float divider)
         {
             return new Vector2(value.X / divider, value.Y / divider);
         }
-
-        public static bool operator ==(Vector2 a, Vector2 b)
-        {
-            return a.X == b.X && a.Y == b.Y;
-        }
-
-        public static bool operator !=(Vector2 a, Vector2 b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Vector2 other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Vector2 other && this == other;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(X, Y);
-        }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + "}";
-        }
     }
 
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float X;
         public float Y;
@@ -146,33 +96,14 @@ namespace Microsoft.Xna.Framework
             get { return new Vector3(0f, 0f, 0f); }
         }
 
-        public static Vector3 One
-        {
-            get { return new Vector3(1f, 1f, 1f); }
-        }
-
         public static Vector3 Up
         {
             get { return new Vector3(0f, 1f, 0f); }
         }
 
-        public float Length()
-        {
-            return MathF.Sqrt(X * X + Y * Y + Z * Z);
-        }
-
         public float LengthSquared()
         {
             return X * X + Y * Y + Z * Z;
-        }
-
-        // No zero guard: a zero vector ends up with NaN components.
-        public void Normalize()
-        {
-            float length = Length();
-            X /= length;
-            Y /= length;
-            Z /= length;
         }
 
         // Row vector (x, y, z, 1) times the matrix.
@@ -202,46 +133,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator *(Vector3 value, float scale)
         {
             return new Vector3(value.X * scale, value.Y * scale, value.Z * scale);
-        }
-
-        public static Vector3 operator *(float scale, Vector3 value)
-        {
-            return new Vector3(value.X * scale, value.Y * scale, value.Z * scale);
-        }
-
-        public static Vector3 operator /(Vector3 value, float divider)
-        {
-            return new Vector3(value.X / divider, value.Y / divider, value.Z / divider);
-        }
-
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            return a.X == b.X && a.Y == b.Y && a.Z == b.Z;
-        }
-
-        public static bool operator !=(Vector3 a, Vector3 b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Vector3 other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Vector3 other && this == other;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(X, Y, Z);
-        }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Z:" + Z + "}";
         }
     }
 
