@@ -28,7 +28,7 @@ namespace NormansLeap
             Text = text;
         }
 
-        public string Text { get; set; }
+        public string Text { get; private set; }
 
         public event EventHandler<PlayerIndexEventArgs> Selected;
 

@@ -79,14 +79,6 @@ namespace NormansLeap
             }
         }
 
-        protected override void UnloadContent()
-        {
-            foreach (GameScreen screen in screens)
-            {
-                screen.UnloadContent();
-            }
-        }
-
         #endregion
 
         #region Update and Draw

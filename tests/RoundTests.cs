@@ -1,6 +1,7 @@
 using System.Collections;
 using System.IO;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
@@ -79,6 +80,7 @@ namespace NormansLeap.Tests
             norman.Position = starfish.Position;
             Play.Idle(game, 1);
             Assert.Equal(-16, norman.Velocity.Y);
+            Assert.Equal(SoundState.Playing, Play.Get<SoundEffectInstance>(typeof(World), "glitter").State);
 
             Play.HitSphere(game, world);
             Play.Calm(game, world, 31);

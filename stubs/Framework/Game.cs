@@ -60,7 +60,6 @@ namespace Microsoft.Xna.Framework
         }
 
         protected virtual void LoadContent() { }
-        protected virtual void UnloadContent() { }
         public virtual void Draw(GameTime gameTime) { }
     }
 
@@ -83,11 +82,8 @@ namespace Microsoft.Xna.Framework
 
     public class GraphicsDeviceManager
     {
-        Game game;
-
         public GraphicsDeviceManager(Game game)
         {
-            this.game = game;
             game.graphics = this;
             PreferredBackBufferWidth = 800;
             PreferredBackBufferHeight = 600;
