@@ -125,7 +125,7 @@ namespace NormansLeap
 
         public override void Draw(GameTime gameTime)
         {
-            foreach (GameScreen screen in screens.ToArray())
+            foreach (GameScreen screen in screens)
             {
                 if (screen.ScreenState == ScreenState.Hidden)
                     continue;
