@@ -134,6 +134,9 @@ namespace NormansLeap
         public override void UnloadContent()
         {
             content.Unload();
+            // The render targets are made with new, so unloading the content does not free them.
+            ShaderRenderTarget.Dispose();
+            bloomTarget.Dispose();
         }
         #endregion
         #region Update and Draw

@@ -384,7 +384,7 @@ namespace NormansLeap
                tailScale *= .8f;
                tailSideScale *= .7f;
                tails[i].scale = tailScale;
-               tails[i].sideScale = tailScale;
+               tails[i].sideScale = tailSideScale;
 
                // The turn rate grows 10% per segment, so segment 9 turns about 2.36 times as fast
                // as the root. These rotations accumulate across updates.

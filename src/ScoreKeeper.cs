@@ -71,6 +71,7 @@ namespace NormansLeap
         static SpriteFont scoreFont = null;
         Texture2D boxTexture;
         Texture2D dismissTexture;
+        SpriteBatch spriteBatch;
 
         bool fake = false;
 
@@ -228,7 +229,8 @@ namespace NormansLeap
 
             Viewport view = Game.GraphicsDevice.Viewport;
 
-            SpriteBatch spriteBatch = new SpriteBatch(Game.GraphicsDevice);
+            if (spriteBatch == null)
+                spriteBatch = new SpriteBatch(Game.GraphicsDevice);
 
             spriteBatch.Begin();
 

@@ -59,7 +59,7 @@ namespace NormansLeap
 
         public void draw(SpriteBatch spriteBatch)
         {
-            center = new Vector2((sprite.Width / 2f) * (scale), (sprite.Height / 2f) * scale);
+            center = new Vector2(sprite.Width / 2f, sprite.Height / 2f);
             spriteBatch.Draw(sprite, position, null, Color.White, rotation, center, scale,
                 SpriteEffects.None, 0);
         }

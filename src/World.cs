@@ -144,9 +144,6 @@ namespace NormansLeap
             
             random = new Random();
             worldObjects = new List<WorldObject>();
-            // spawnSpheres reads the camera and startY, so the first call here uses whatever the
-            // static camera and startY already hold.
-            spawnSpheres();
             
             camera = new Camera();
 
@@ -154,6 +151,9 @@ namespace NormansLeap
 
 
             startY = -100;
+            // spawnSpheres reads the camera and startY, so the first call comes after both are
+            // reset.
+            spawnSpheres();
             //.........particles
 
             explosionParticles = new ExplosionParticleSystem(screenManager.Game, content);
@@ -181,7 +181,7 @@ namespace NormansLeap
             redMistParticles.DrawOrder = 500;
             snowParticles.DrawOrder = 500;
             sphereParticles.DrawOrder = 400;
-            sphereParticles.DrawOrder = 450;
+            specialSphereParticles.DrawOrder = 450;
             starfishParticles.DrawOrder = 400;
             fadeFish.DrawOrder = 450;
 
@@ -328,10 +328,10 @@ namespace NormansLeap
             }
             else
             {
-                // The glitter sound bends down and fades by 0.001 per frame for as long as
-                // familiar mode lasts.
+                // The glitter sound bends down and fades by 0.001 per frame, down to silence, for
+                // as long as familiar mode lasts.
                 glitter.Pitch -= .001f;
-                glitter.Volume -= .001f;
+                glitter.Volume = MathHelper.Clamp(glitter.Volume - .001f, 0, 1);
                 fishTimer--;
                 fishMultiply = 2;
             }
@@ -609,9 +609,7 @@ namespace NormansLeap
                     Sphere s = new Sphere(pos, random);
                     s.Velocity *= multiplier;
 
-                    // The sphere that is added is a fresh one, not the one whose velocity was
-                    // scaled above.
-                    worldObjects.Add(new Sphere(pos, random));
+                    worldObjects.Add(s);
 
 
                     
@@ -693,13 +691,15 @@ namespace NormansLeap
                         
 
                         
-                        // random.Next(-5, 5) can return 0 for both values, and normalizing a zero
-                        // vector gives NaN components.
+                        // random.Next(-5, 5) can return 0 for both values. That zero vector is not
+                        // normalized, which would give NaN, so its particle starts at the centre
+                        // and stays still.
                         float xpos = random.Next(-5, 5);
                         float ypos = random.Next(-5, 5);
                         center.X = xpos;
                         center.Y = ypos;
-                        center.Normalize();
+                        if (xpos != 0 || ypos != 0)
+                            center.Normalize();
                         center *= worldObjects[i].SphereBound.Radius;
                         bubbleParticles.AddParticle(new Vector3(worldObjects[i].Position + center, 0), new Vector3(center,0));
                             
@@ -785,9 +785,8 @@ namespace NormansLeap
                 if (bi.Intersects(specials[i].SphereBound))
                 {
                     norman.bounce();
-                    // The floating text shows multiplier * 25 without the familiar doubling, while
-                    // the stored score includes it.
-                    particles.Add(new ScoreParticle("+" + multiplier * 25, norman.Position));
+                    // The floating text and the stored score both include the familiar doubling.
+                    particles.Add(new ScoreParticle("+" + multiplier * 25 * fishMultiply, norman.Position));
                     chainScores.Add(multiplier * 25 * fishMultiply);
                     multiplier++;
 
@@ -802,7 +801,8 @@ namespace NormansLeap
                         float ypos = random.Next(-5, 5);
                         center.X = xpos;
                         center.Y = ypos;
-                        center.Normalize();
+                        if (xpos != 0 || ypos != 0)
+                            center.Normalize();
                         center *= specials[i].SphereBound.Radius;
                         redMistParticles.AddParticle(new Vector3(specials[i].Position + center, 0), new Vector3(center, 0));
 

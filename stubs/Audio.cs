@@ -1,5 +1,6 @@
 // Stand-in for XNA Framework 3.1: sound effects and their instances, written from what the game
 // calls. No sound is made; an instance keeps its volume, pitch and state.
+using System;
 using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.Audio
@@ -34,7 +35,21 @@ namespace Microsoft.Xna.Framework.Audio
     {
         internal SoundEffectInstance() { State = SoundState.Stopped; }
 
-        public float Volume { get; set; }
+        float volume;
+
+        /// <summary>
+        /// As in XNA, a volume outside 0 to 1 is refused.
+        /// </summary>
+        public float Volume
+        {
+            get { return volume; }
+            set
+            {
+                if (value < 0 || value > 1)
+                    throw new ArgumentOutOfRangeException("value");
+                volume = value;
+            }
+        }
         public float Pitch { get; set; }
         public SoundState State { get; private set; }
 

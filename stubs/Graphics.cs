@@ -158,6 +158,11 @@ namespace Microsoft.Xna.Framework.Graphics
         public SurfaceFormat Format { get { return texture.Format; } }
 
         /// <summary>
+        /// Nothing is held on a device here, so there is nothing to free.
+        /// </summary>
+        public void Dispose() { }
+
+        /// <summary>
         /// As in XNA, the texture can be taken only once the target is no longer set.
         /// </summary>
         public Texture2D GetTexture()

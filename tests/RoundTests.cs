@@ -73,23 +73,32 @@ namespace NormansLeap.Tests
         [Fact]
         public void ACaughtStarfishDoublesASpheresValueUntilIts420FramesRunOut()
         {
-            Starfish starfish = new Starfish(norman.Position - new Vector2(0, 100));
-            Play.Clear(world);
-            Play.Get<IList>(world, "starFish").Add(starfish);
-            Play.Idle(game, 1);
-            norman.Position = starfish.Position;
-            Play.Idle(game, 1);
-            Assert.Equal(-16, norman.Velocity.Y);
-            Assert.Equal(SoundState.Playing, Play.Get<SoundEffectInstance>(typeof(World), "glitter").State);
+            try
+            {
+                // The glitter starts at this volume and fades for all 420 frames.
+                Settings.Volume = 4;
+                Starfish starfish = new Starfish(norman.Position - new Vector2(0, 100));
+                Play.Clear(world);
+                Play.Get<IList>(world, "starFish").Add(starfish);
+                Play.Idle(game, 1);
+                norman.Position = starfish.Position;
+                Play.Idle(game, 1);
+                Assert.Equal(-16, norman.Velocity.Y);
+                Assert.Equal(SoundState.Playing, Play.Get<SoundEffectInstance>(typeof(World), "glitter").State);
 
-            Play.HitSphere(game, world);
-            Play.Calm(game, world, 31);
-            Assert.Equal(1 * 2 * 2, ScoreKeeper.Score);
+                Play.HitSphere(game, world);
+                Play.Calm(game, world, 31);
+                Assert.Equal(1 * 2 * 2, ScoreKeeper.Score);
 
-            Play.Calm(game, world, 420);
-            Play.HitSphere(game, world);
-            Play.Calm(game, world, 31);
-            Assert.Equal(4 + 2 * 1, ScoreKeeper.Score);
+                Play.Calm(game, world, 420);
+                Play.HitSphere(game, world);
+                Play.Calm(game, world, 31);
+                Assert.Equal(4 + 2 * 1, ScoreKeeper.Score);
+            }
+            finally
+            {
+                Settings.Volume = 10;
+            }
         }
 
         [Fact]
