@@ -75,9 +75,8 @@ namespace NormansLeap
             bloomEffect = content.Load<Effect>("Bloomatic");
             viewport = ScreenManager.GraphicsDevice.Viewport;
 
-            // Despite its name this holds the full viewport size the shader expects.
-            Vector2 halfPixel = new Vector2(viewport.Width, viewport.Height);
-            spriteEffect.Parameters["ViewportSize"].SetValue(halfPixel);
+            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
+            spriteEffect.Parameters["ViewportSize"].SetValue(viewportSize);
             //load norman
             Texture2D left = content.Load<Texture2D>("machbody\\mach_0001_left-thrust");
             Texture2D whiteline = content.Load<Texture2D>("machbody\\mach_0002_whiteline");
@@ -156,8 +155,7 @@ namespace NormansLeap
             int i = (int)ControllingPlayer.Value;
             if (IsActive)
             {
-                PlayerIndex p;
-                p = (PlayerIndex)i;
+                PlayerIndex p = (PlayerIndex)i;
                 // The sign-in guide appears once for a gamer not on Live; the signedIn flag stops
                 // it reopening every frame.
                 if (Gamer.SignedInGamers[p] == null
