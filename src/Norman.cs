@@ -373,7 +373,7 @@ namespace NormansLeap
                    (tails[i-1].rightRotation));
                tails[i].rightPosition = tails[i - 1].rightPosition + offset;                              
 
-               Vector2 centerOffset = new Vector2(0, ((float)tail.Height * tailScale )*.65f);
+               Vector2 centerOffset = new Vector2(0, (tail.Height * tailScale) * .65f);
                centerOffset = Vector2.Transform(centerOffset, Matrix.CreateRotationZ
                    (tails[i-1].leftRotation));
                tails[i].leftPosition = tails[i - 1].leftPosition + offset;
@@ -606,7 +606,7 @@ namespace NormansLeap
        /// <summary>
        /// Momentum beyond 0.2 in either direction counts as thrusting.
        /// </summary>
-       public bool Thrusting { get { return Math.Abs(xmomentum) > .2f ? true : false; } }
+       public bool Thrusting { get { return Math.Abs(xmomentum) > .2f; } }
        public float Thrust { get { return xmomentum; } }
        public float Rotation { get { return rotation; } }
        /// <summary>

@@ -201,7 +201,7 @@ namespace NormansLeap
                 // when no high score exists. Because increment raises highScore alongside score, a
                 // new record shows as 100%. Example: score 450, high score 600 gives 75.
                 if (highScore > 0)
-                    percent = (int)((float)score / (float)highScore * 100);
+                    percent = (int)((float)score / highScore * 100);
             }
         }
 
@@ -467,9 +467,9 @@ namespace NormansLeap
                 // FileMode.Create overwrites any earlier save with the current high score.
                 using (FileStream stream = new FileStream(filename, FileMode.Create))
                 {
-                    using (BinaryWriter Writer = new BinaryWriter(stream))
+                    using (BinaryWriter writer = new BinaryWriter(stream))
                     {
-                        Writer.Write(highScore);
+                        writer.Write(highScore);
                     }
                 }
             }

@@ -120,7 +120,7 @@ namespace NormansLeap
             
             // The theme loops and starts at zero volume and pitch 0; Update raises the volume by
             // 0.01 per frame until it reaches the music setting.
-            playTheme = music.Play(0, 0, 0, true); ;
+            playTheme = music.Play(0, 0, 0, true);
 
             
 
@@ -137,7 +137,7 @@ namespace NormansLeap
             backBounds = new Rectangle(bounds.X, bounds.Y - 3376, 1280, 4096);
             // Ground is 70% of the world height. For example, a world 720 high gives a ground at
             // 504.
-            groundHeight = (((float)bounds.Height) * .7f);
+            groundHeight = bounds.Height * .7f;
             
             norman = player;
             norman.Position = new Vector2(bounds.Width / 2, groundHeight);
