@@ -128,12 +128,6 @@ namespace NormansLeap
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
-
-            // The fade value is read but the world is drawn at full opacity.
-            byte fade = TransitionAlpha;
-
             spriteBatch.Begin();
           
             world.Draw(spriteBatch);
